@@ -76,7 +76,7 @@ public class EnemyScript : MonoBehaviour {
                 {
                     //if char within sight, 
                     // Increase sight radius
-                    if (locationDiff.x < x * 1.5f && locationDiff.z < x * 1.5f)
+                    if (Mathf.Abs(locationDiff.x) < x * 1.5f && Mathf.Abs(locationDiff.z) < x * 1.5f)
                     {
                         //store current position so can return to it
                         if (detected == false && lost == true)
@@ -107,7 +107,7 @@ public class EnemyScript : MonoBehaviour {
                 {
                     //if char within sight, 
                     // Decrease sight radius
-                    if (locationDiff.x < x / 1.5f && locationDiff.z < x / 1.5f)
+                    if (Mathf.Abs(locationDiff.x) < x / 1.5f && Mathf.Abs(locationDiff.z) < x / 1.5f)
                     {
                         //store current position so can return to it
                         if (detected == false && lost == true)
@@ -137,7 +137,7 @@ public class EnemyScript : MonoBehaviour {
                 if (locationDiff.y < 2)
                 {
                     //if char within sight, 
-                    if (locationDiff.x < x && locationDiff.z < x)
+                    if (Mathf.Abs(locationDiff.x) < x && Mathf.Abs(locationDiff.z) < x)
                     {
                         //store current position so can return to it
                         if (detected == false && lost == true)

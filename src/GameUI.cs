@@ -155,9 +155,9 @@ public class GameUI : MonoBehaviour {
 
     public void setResolution(string reso)
     {
-        // Width and height are read as fixed-width digit groups. "800600" gives 800 x 600 and
-        // "19201080" gives 1920 x 1080. Other lengths change nothing, and non-digits make
-        // int.Parse throw.
+        // Width and height are read as fixed-width digit groups. "800600" gives 800 x 600,
+        // "1024768" gives 1024 x 768 and "19201080" gives 1920 x 1080. Other lengths change
+        // nothing, and non-digits make int.Parse throw.
         if(reso.Length == 6)
         {
             string tmp = reso.Substring(0, 3);
@@ -171,7 +171,7 @@ public class GameUI : MonoBehaviour {
         {
             string tmp = reso.Substring(0, 4);
             int resx = int.Parse(tmp);
-            tmp = reso.Substring(3, 4);
+            tmp = reso.Substring(4, 3);
             int resy = int.Parse(tmp);
 
             Screen.SetResolution(resx, resy, fullscreen);

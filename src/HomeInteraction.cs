@@ -381,5 +381,14 @@ public class HomeInteraction : MonoBehaviour {
 
     public void purchase()
     {
+        // Buys the selected perk only when its button offers it, then shows it again so that the
+        // button reads "Unlocked" and the perks that needed it unlock. "+1" to "+8" are 2 to 9,
+        // and "-1" to "-4" are 10 to 13.
+        if (buyButton.text == "Purchase")
+        {
+            int perk = int.Parse(selected);
+            HasBought[perk > 0 ? perk + 1 : 9 - perk] = true;
+            setDesc(selected);
+        }
     }
 }

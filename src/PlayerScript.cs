@@ -143,7 +143,7 @@ public class PlayerScript : MonoBehaviour {
             {
                 if (cam.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime >= 1.0f)
                 {
-                    DestroyImmediate(cam.GetComponent<GameObject>());
+                    DestroyImmediate(cam.gameObject);
                     cam2.enabled = true;
                     camAnim = false;
                 }

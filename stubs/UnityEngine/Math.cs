@@ -4,6 +4,11 @@ using System;
 
 namespace UnityEngine
 {
+    public static class Mathf
+    {
+        public static float Abs(float f) => Math.Abs(f);
+    }
+
     public struct Vector2
     {
         public float x, y;
