@@ -46,6 +46,7 @@ namespace UnityEngine
             Unload();
             sceneIndex = -1;
             pendingScene = 0;
+            time = 0;
             Quit = false;
             Input.keysHeld.Clear();
             Input.axes.Clear();
