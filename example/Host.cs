@@ -100,10 +100,10 @@ public static class Host
     /// <summary>Gives each unset GameObject or component field a new object named after the field.</summary>
     static void Fill(MonoBehaviour script)
     {
-        foreach (FieldInfo f in script.GetType().GetFields())
-            if (f.GetValue(script) == null && f.FieldType == typeof(GameObject))
+        foreach (FieldInfo f in script.GetType().GetFields().Where(f => f.GetValue(script) == null))
+            if (f.FieldType == typeof(GameObject))
                 f.SetValue(script, new GameObject(f.Name));
-            else if (f.GetValue(script) == null && f.FieldType.IsSubclassOf(typeof(Component)))
+            else if (f.FieldType.IsSubclassOf(typeof(Component)))
                 f.SetValue(script, new GameObject(f.Name).AddComponent(f.FieldType));
     }
 
