@@ -28,8 +28,8 @@ public class CollisionManager : MonoBehaviour {
     {
         if(doorsMove)
         {
-            // This runs every frame while doorsMove is set, so several waiting1 coroutines can be
-            // queued. The first frame of the swing clears doorsMove.
+            // Cleared here so that one bump queues one waiting1 coroutine.
+            doorsMove = false;
             StartCoroutine("waiting1");
         }
 

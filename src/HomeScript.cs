@@ -111,9 +111,9 @@ public class HomeScript : MonoBehaviour {
                     }
                 }
 
-                // The played flag makes thunder sound once here. The second stage clears it again
-                // so that thunder plays once more.
-                if (!played)
+                // The played flag makes thunder sound once here, before the second stage. The
+                // second stage clears it again so that thunder plays once more.
+                if (!played && !moveCam2)
                 {
                     thunder.Play();
                     played = true;

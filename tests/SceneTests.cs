@@ -26,13 +26,17 @@ public class SceneTests
         Assert.True(Game.Get<Text>("NewGameText").color.a < 0);
         Assert.Equal(-4f, Game.Find("sceneCamera").transform.position.x);
 
-        Game.Run("frames 1850");
+        // Two seconds into the camera's turn, the turn's one thunder has ended.
+        Game.Run("frames 1350");
+        Assert.False(Game.Get<AudioSource>("thunder").isPlaying);
+        Game.Run("frames 500");
         Assert.Equal(0.2f, Game.Find("bottle").transform.position.y, 3);
-        Assert.InRange(Game.Find("doorHinge").transform.rotation.eulerAngles.y, 180, 357);
+        Assert.Equal(357, Game.Find("doorHinge").transform.rotation.eulerAngles.y, 1);
         Assert.True(Game.Get<Renderer>("corridor0").material.color.a >= 1);
         Assert.Equal("Standard", Game.Get<Renderer>("corridor0").material.shader.name);
         Game.Run("frames 1000");
         InOrder("tap sound played", "lightning light intensity 8", "thunder sound played", "block destroyed", "scene ChapterHouse loaded");
+        Assert.Equal(2, Game.Lines.Count(l => l == "thunder sound played"));
         Assert.Equal(subtitles, Game.Lines.Any(l => l.StartsWith("subtitle text \"As the drunken haze")));
         Assert.Equal(subtitles, Game.Lines.Any(l => l.StartsWith("subtitle text \"I’ve only found two solutions")));
     }
