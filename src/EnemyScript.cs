@@ -25,6 +25,7 @@ public class EnemyScript : MonoBehaviour {
 
     bool lost;
     bool detected;
+    bool standingUp;
 
     Collider col;
 
@@ -193,9 +194,10 @@ public class EnemyScript : MonoBehaviour {
             // Removes every constraint so physics can topple the body.
             col.attachedRigidbody.constraints = RigidbodyConstraints.None;
 
-            // Each frame spent below 1.5 local height starts another downed coroutine.
-            if(enemy.transform.localPosition.y <= 1.5f)
+            // The first frame spent below 1.5 local height starts the one downed coroutine.
+            if(enemy.transform.localPosition.y <= 1.5f && !standingUp)
             {
+                standingUp = true;
                 StartCoroutine("downed");
             }
         }
@@ -220,5 +222,6 @@ public class EnemyScript : MonoBehaviour {
         enemy.transform.localPosition = new Vector3(enemy.transform.localPosition.x, originalLoc.y, enemy.transform.localPosition.z);
 
         enemy.tag = "Enemy";
+        standingUp = false;
     }
 }

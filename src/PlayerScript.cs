@@ -213,14 +213,15 @@ public class PlayerScript : MonoBehaviour {
                 }
                 col.attachedRigidbody.useGravity = true;
                 col.attachedRigidbody.isKinematic = false;
-            }else if (Input.GetButtonDown("f"))
+            }else if (Input.GetButtonDown("f") && col.gameObject.tag != "Enemy")
             {
-                // If the first door slot is busy, the second slot is used.
+                // f opens doors only. If the first door slot is busy with another door, the second
+                // slot is used.
                 if (!doorOpening)
                 {
                     OpenDoor(col.gameObject);
                 }
-                else
+                else if (col.gameObject != doorTemp)
                 {
                     OpenDoor2(col.gameObject);
                 }

@@ -120,11 +120,15 @@ public class LevelTests
     [Fact]
     public void ABashDownsTheEnemyWhoStandsUpFiveSecondsLater()
     {
-        Game.Play(1, "axis Vertical 1", "frames 450", "axis Vertical 0", "key E", "axis Horizontal -1", "frames 70", "axis Horizontal 0", "hold LeftShift", "frames 60", "release LeftShift");
+        // f beside the enemy opens no door and leaves the enemy as it is.
+        Game.Play(1, "axis Vertical 1", "frames 450", "axis Vertical 0", "key E", "axis Horizontal -1", "frames 70", "axis Horizontal 0", "button f", "frames 20", "hold LeftShift", "frames 60", "release LeftShift");
         Assert.Equal("Downed", Game.Find("enemy").tag);
         Assert.Equal(1, At("enemy").y);
         Game.Run("frames 300");
         Assert.Equal(("Enemy", 2f), (Game.Find("enemy").tag, At("enemy").y));
+        // A second bash right after it stands keeps it down.
+        Game.Run("hold LeftShift", "frames 5", "release LeftShift", "frames 90");
+        Assert.Equal(("Downed", 1f), (Game.Find("enemy").tag, At("enemy").y));
     }
 
     [Fact]
