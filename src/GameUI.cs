@@ -333,17 +333,10 @@ public class GameUI : MonoBehaviour {
             else
             {
                 Hyper.SetActive(false);
-                
-                //{set position of obj} 
                 Hyper.transform.localPosition = new Vector3(0, 200, 0);
-
-                //{set timer} 
                 hyperTimer = 0;
-
-                //{set vector} 
                 hyperTransform = new Vector3(0, 200, 0);
                 hyperScale = new Vector2(510, 130);
-                //{set scale}
                 hyperPic.rectTransform.sizeDelta = hyperScale;
             }
 
