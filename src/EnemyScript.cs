@@ -21,7 +21,7 @@ public class EnemyScript : MonoBehaviour {
 
     Quaternion originalRot;
 
-    float x;
+    float sightRadius;
 
     bool lost;
     bool detected;
@@ -43,7 +43,7 @@ public class EnemyScript : MonoBehaviour {
         detectedLoc = new Vector3 (0, 0, 0);
         originLoc = transform.position;
 
-        x = 5f;
+        sightRadius = 5f;
 
         col = enemy.GetComponent<Collider>();
 	}
@@ -77,7 +77,7 @@ public class EnemyScript : MonoBehaviour {
                 {
                     //if char within sight, 
                     // Increase sight radius
-                    if (Mathf.Abs(locationDiff.x) < x * 1.5f && Mathf.Abs(locationDiff.z) < x * 1.5f)
+                    if (Mathf.Abs(locationDiff.x) < sightRadius * 1.5f && Mathf.Abs(locationDiff.z) < sightRadius * 1.5f)
                     {
                         //store current position so can return to it
                         if (detected == false && lost == true)
@@ -108,7 +108,7 @@ public class EnemyScript : MonoBehaviour {
                 {
                     //if char within sight, 
                     // Decrease sight radius
-                    if (Mathf.Abs(locationDiff.x) < x / 1.5f && Mathf.Abs(locationDiff.z) < x / 1.5f)
+                    if (Mathf.Abs(locationDiff.x) < sightRadius / 1.5f && Mathf.Abs(locationDiff.z) < sightRadius / 1.5f)
                     {
                         //store current position so can return to it
                         if (detected == false && lost == true)
@@ -138,7 +138,7 @@ public class EnemyScript : MonoBehaviour {
                 if (locationDiff.y < 2)
                 {
                     //if char within sight, 
-                    if (Mathf.Abs(locationDiff.x) < x && Mathf.Abs(locationDiff.z) < x)
+                    if (Mathf.Abs(locationDiff.x) < sightRadius && Mathf.Abs(locationDiff.z) < sightRadius)
                     {
                         //store current position so can return to it
                         if (detected == false && lost == true)

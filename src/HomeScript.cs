@@ -38,7 +38,7 @@ public class HomeScript : MonoBehaviour {
     bool doorBumped;
     int listAccess;
     bool transition;
-    Vector4 stuff;
+    Vector4 storedColor;
     public GameObject block;
 
 	// Use this for initialization
@@ -236,8 +236,8 @@ public class HomeScript : MonoBehaviour {
             {
                 // listAccess walks rendColor in step with corridor. It is reset after each pass so
                 // that each object gets its own stored colour back.
-                stuff = rendColor[listAccess];
-                g.GetComponent<Renderer>().material.color = new Vector4(stuff.x, stuff.y, stuff.z, alphBlend);
+                storedColor = rendColor[listAccess];
+                g.GetComponent<Renderer>().material.color = new Vector4(storedColor.x, storedColor.y, storedColor.z, alphBlend);
                 listAccess++;
             }
 

@@ -69,8 +69,8 @@ public class menuScript : MonoBehaviour {
     bool exVid;
     bool credits;
     bool exCredits;
-    float val;
-    float val2;
+    float menuTextAlpha;
+    float titleAlpha;
     bool nextStage;
     int timer;
     bool fullscreen;
@@ -122,8 +122,8 @@ public class menuScript : MonoBehaviour {
         credits = false;
         exCredits = false;
         gameStart = false;
-        val = 1.0f;
-        val2 = 1.0f;
+        menuTextAlpha = 1.0f;
+        titleAlpha = 1.0f;
         timer = 0;
         // The intro script stays off until the new-game fade completes.
         homescript.enabled = false;
@@ -147,23 +147,23 @@ public class menuScript : MonoBehaviour {
         {
             // Menu text fades by 0.02 per frame, about 50 frames. The title then fades while the
             // camera moves forward.
-            val -= 0.020f;
-            NewGameText.color = new Color(1.0f, 1.0f, 1.0f, val);
-            LoadGameText.color = new Color(1.0f, 1.0f, 1.0f, val);
-            ExitText.color = new Color(1.0f, 1.0f, 1.0f, val);
-            OptionsText.color = new Color(1.0f, 1.0f, 1.0f, val);
-            ContinueText.color = new Color(1.0f, 1.0f, 1.0f, val);
-            StartText.color = new Color(1.0f, 1.0f, 1.0f, val);
+            menuTextAlpha -= 0.020f;
+            NewGameText.color = new Color(1.0f, 1.0f, 1.0f, menuTextAlpha);
+            LoadGameText.color = new Color(1.0f, 1.0f, 1.0f, menuTextAlpha);
+            ExitText.color = new Color(1.0f, 1.0f, 1.0f, menuTextAlpha);
+            OptionsText.color = new Color(1.0f, 1.0f, 1.0f, menuTextAlpha);
+            ContinueText.color = new Color(1.0f, 1.0f, 1.0f, menuTextAlpha);
+            StartText.color = new Color(1.0f, 1.0f, 1.0f, menuTextAlpha);
 
-            if (val < 0.0f)
+            if (menuTextAlpha < 0.0f)
             {
                 nextStage = true;
             }
 
             if (nextStage)
             {
-                val2 -= 0.020f;
-                TextTitle.color = new Color(1.0f, 1.0f, 1.0f, val2);
+                titleAlpha -= 0.020f;
+                TextTitle.color = new Color(1.0f, 1.0f, 1.0f, titleAlpha);
                 sceneCamera.transform.Translate(Vector3.forward * Time.deltaTime * 7.0f);
                 // Once the camera passes x = -4, it is snapped there and the cutscene is enabled.
                 if(sceneCamera.transform.position.x > -4.0f)
