@@ -40,7 +40,7 @@ public class EnemyScript : MonoBehaviour {
 
         detected = false;
         lost = true;
-        detectedLoc = new Vector3 (0, 0, 0);
+        detectedLoc = Vector3.zero;
         originLoc = transform.position;
 
         sightRadius = 5f;
@@ -176,7 +176,7 @@ public class EnemyScript : MonoBehaviour {
             {
                 // A zero vector means no sighting has been recorded, and the enemy heads for
                 // originLoc instead.
-                if(detectedLoc != new Vector3 (0,0,0))
+                if(detectedLoc != Vector3.zero)
                 {
                     // Returns at 0.066 per frame, a little faster than it chases.
                     transform.position = Vector3.MoveTowards(myLocation, detectedLoc, 0.066f);

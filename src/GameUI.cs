@@ -433,16 +433,16 @@ public class GameUI : MonoBehaviour {
             // frames.
             if(objTimer > 1)
             {
-                objOutline.effectColor = new Vector4(1f, 1f, 1f, 1f);
+                objOutline.effectColor = Color.white;
                 objOutline.effectDistance = new Vector2(objTimer, 1);
                 objTimer -= 5;
             }
             else
             {
-                objOutline.effectDistance = new Vector2(1, 1);
+                objOutline.effectDistance = Vector2.one;
                 objTimer = 51;
                 objEffect = false;
-                objOutline.effectColor = new Vector4(0f, 0f, 0f, 1f);
+                objOutline.effectColor = Color.black;
             }
         }
     }

@@ -162,7 +162,7 @@ public class HomeScript : MonoBehaviour {
                     // rotateController counter is then reset for the door bump.
                     if (rotateController <= 90.0f)
                     {
-                        mainCamera.transform.Rotate(new Vector3(0.0f, 1.0f, 0.0f), 0.50f);
+                        mainCamera.transform.Rotate(Vector3.up, 0.50f);
                     }
                     else
                     {
@@ -183,7 +183,7 @@ public class HomeScript : MonoBehaviour {
             // The camera tilts by 0.5 degrees per frame, 60 frames in all, for a 30 degree tilt.
             if (rotateController <= 30.0f)
             {
-                mainCamera.transform.Rotate(new Vector3(-1.0f, 0, 0), 0.50f);
+                mainCamera.transform.Rotate(Vector3.left, 0.50f);
             }
             else
             {
@@ -202,7 +202,7 @@ public class HomeScript : MonoBehaviour {
                     rotateController2 += 0.50f;
                     if (rotateController2 <= 30.0f)
                     {
-                        mainCamera.transform.Rotate(new Vector3(1.0f, 0, 0), 0.50f);
+                        mainCamera.transform.Rotate(Vector3.right, 0.50f);
                     }
 
                     if (mainCamera.transform.position.y <= 1.80f)
