@@ -160,28 +160,22 @@ public class GameUI : MonoBehaviour {
         // nothing, and non-digits make int.Parse throw.
         if(reso.Length == 6)
         {
-            string tmp = reso.Substring(0, 3);
-            int resx = int.Parse(tmp);
-            tmp = reso.Substring(3, 3);
-            int resy = int.Parse(tmp);
+            int resx = int.Parse(reso.Substring(0, 3));
+            int resy = int.Parse(reso.Substring(3, 3));
 
             Screen.SetResolution(resx, resy, fullscreen);
         }
         else if(reso.Length == 7)
         {
-            string tmp = reso.Substring(0, 4);
-            int resx = int.Parse(tmp);
-            tmp = reso.Substring(4, 3);
-            int resy = int.Parse(tmp);
+            int resx = int.Parse(reso.Substring(0, 4));
+            int resy = int.Parse(reso.Substring(4, 3));
 
             Screen.SetResolution(resx, resy, fullscreen);
         }
         else if (reso.Length == 8)
         {
-            string tmp = reso.Substring(0, 4);
-            int resx = int.Parse(tmp);
-            tmp = reso.Substring(4, 4);
-            int resy = int.Parse(tmp);
+            int resx = int.Parse(reso.Substring(0, 4));
+            int resy = int.Parse(reso.Substring(4, 4));
 
             Screen.SetResolution(resx, resy, fullscreen);
         }

@@ -393,29 +393,20 @@ public class menuScript : MonoBehaviour {
     {
         if (reso.Length == 6)
         {
-            string x = reso.Substring(0, 3);
-            int res1 = int.Parse(x);
-
-            x = reso.Substring(3, 3);
-            int res2 = int.Parse(x);
-            Screen.SetResolution(res1, res2, fullscreen);
+            int resx = int.Parse(reso.Substring(0, 3));
+            int resy = int.Parse(reso.Substring(3, 3));
+            Screen.SetResolution(resx, resy, fullscreen);
         }else if (reso.Length == 7)
         {
-            string x = reso.Substring(0, 4);
-            int res1 = int.Parse(x);
-
-            x = reso.Substring(4, 3);
-            int res2 = int.Parse(x);
-            Screen.SetResolution(res1, res2, fullscreen);
+            int resx = int.Parse(reso.Substring(0, 4));
+            int resy = int.Parse(reso.Substring(4, 3));
+            Screen.SetResolution(resx, resy, fullscreen);
         }
         else if (reso.Length == 8)
         {
-            string x = reso.Substring(0, 4);
-            int res1 = int.Parse(x);
-
-            x = reso.Substring(4, 4);
-            int res2 = int.Parse(x);
-            Screen.SetResolution(res1, res2, fullscreen);
+            int resx = int.Parse(reso.Substring(0, 4));
+            int resy = int.Parse(reso.Substring(4, 4));
+            Screen.SetResolution(resx, resy, fullscreen);
         }
     }
 
